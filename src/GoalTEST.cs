@@ -137,9 +137,8 @@ public class GoalTEST : MonoBehaviour {
         if (levelName.Equals("Level_1"))
         {
 
-            // Only entries 0 to Count-2 are compared. With ten entries, a score that beats only
-            // the tenth one does not qualify.
-            for (int i = 0; i < GameManager.managerInstance.level01HighScoresFast.Count - 1; i++)
+            // Every entry is compared, so a score that beats only the tenth one qualifies.
+            for (int i = 0; i < GameManager.managerInstance.level01HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level01HighScoresFast[i].points)
                 {
@@ -154,7 +153,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_2"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level02HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level02HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level02HighScoresFast[i].points)
                 {
@@ -167,7 +166,7 @@ public class GoalTEST : MonoBehaviour {
 
         if (levelName.Equals("Level_3"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level03HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level03HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level03HighScoresFast[i].points)
                 {
@@ -179,7 +178,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_4"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level04HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level04HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level04HighScoresFast[i].points)
                 {
@@ -191,7 +190,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_5"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level05HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level05HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level05HighScoresFast[i].points)
                 {
@@ -203,7 +202,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_6"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level06HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level06HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level06HighScoresFast[i].points)
                 {
@@ -215,7 +214,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_7"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level07HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level07HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level07HighScoresFast[i].points)
                 {
@@ -227,7 +226,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_8"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level08HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level08HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level08HighScoresFast[i].points)
                 {
@@ -239,7 +238,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_9"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level09HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level09HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level09HighScoresFast[i].points)
                 {
@@ -251,7 +250,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_10"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level10HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level10HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level10HighScoresFast[i].points)
                 {
@@ -263,7 +262,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_11"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level11HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level11HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level11HighScoresFast[i].points)
                 {
@@ -275,7 +274,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_12"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level12HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level12HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level12HighScoresFast[i].points)
                 {
@@ -287,7 +286,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_13"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level13HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level13HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level13HighScoresFast[i].points)
                 {
@@ -299,7 +298,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_14"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level14HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level14HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level14HighScoresFast[i].points)
                 {
@@ -311,7 +310,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_15"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level15HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level15HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level15HighScoresFast[i].points)
                 {
@@ -348,7 +347,7 @@ public class GoalTEST : MonoBehaviour {
         if (levelName.Equals("Level_1"))
         {
             // The same comparison range as DidIWin, so the two agree on which runs qualify.
-            for (int i = 0; i < GameManager.managerInstance.level01HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level01HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level01HighScoresFast[i].points)
                 {
@@ -375,7 +374,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_2"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level02HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level02HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level02HighScoresFast[i].points)
                 {
@@ -391,7 +390,7 @@ public class GoalTEST : MonoBehaviour {
 
         if (levelName.Equals("Level_3"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level03HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level03HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level03HighScoresFast[i].points)
                 {
@@ -406,7 +405,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_4"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level04HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level04HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level04HighScoresFast[i].points)
                 {
@@ -421,7 +420,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_5"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level05HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level05HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level05HighScoresFast[i].points)
                 {
@@ -436,7 +435,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_6"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level06HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level06HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level06HighScoresFast[i].points)
                 {
@@ -451,7 +450,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_7"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level07HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level07HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level07HighScoresFast[i].points)
                 {
@@ -466,7 +465,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_8"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level08HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level08HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level08HighScoresFast[i].points)
                 {
@@ -481,7 +480,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_9"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level09HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level09HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level09HighScoresFast[i].points)
                 {
@@ -496,7 +495,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_10"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level10HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level10HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level10HighScoresFast[i].points)
                 {
@@ -511,7 +510,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_11"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level11HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level11HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level11HighScoresFast[i].points)
                 {
@@ -526,7 +525,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_12"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level12HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level12HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level12HighScoresFast[i].points)
                 {
@@ -541,7 +540,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_13"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level13HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level13HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level13HighScoresFast[i].points)
                 {
@@ -556,7 +555,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_14"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level14HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level14HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level14HighScoresFast[i].points)
                 {
@@ -571,7 +570,7 @@ public class GoalTEST : MonoBehaviour {
         }
         if (levelName.Equals("Level_15"))
         {
-            for (int i = 0; i < GameManager.managerInstance.level15HighScoresFast.Count - 1; i++)
+            for (int i = 0; i < GameManager.managerInstance.level15HighScoresFast.Count; i++)
             {
                 if (calculatedScore >= GameManager.managerInstance.level15HighScoresFast[i].points)
                 {

@@ -72,7 +72,6 @@ public class RheaSounds : MonoBehaviour
         jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_10"));
         jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_11"));
         jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_12"));
-        jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_12"));
         jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_13"));
         jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_14"));
         jumpingVocalSounds.Add((AudioClip)Resources.Load("Audio/Dialog/RheaSounds/Jumps and Landings/Jump_15"));

@@ -512,9 +512,8 @@ public class bloodUITest : MonoBehaviour
         scoreBoard.transform.GetChild(0).transform.GetChild(2).GetComponent<Text>().color = visible;
         scoreBoard.transform.GetChild(0).transform.GetChild(3).GetComponent<Text>().color = visible;   
 
-        // This loop covers scoresboardrows entries up to Count - 2, one fewer than the loops in
-        // UpdateScores and HideScores.
-        for(int i = 0; i < scoresboardrows.Count - 2; i++)
+        // Count - 1 stops before the new-score row, as in UpdateScores and HideScores.
+        for(int i = 0; i < scoresboardrows.Count - 1; i++)
         {
             visible = scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().color;
             visible.a = 1f;
@@ -628,7 +627,7 @@ public class bloodUITest : MonoBehaviour
 
 		if(levelName.Equals("Level_1"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level01HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level01HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level01HighScoresFast[i].points)
                 {
@@ -641,7 +640,7 @@ public class bloodUITest : MonoBehaviour
         }
         if(levelName.Equals("Level_2"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level02HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level02HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level02HighScoresFast[i].points)
                 {
@@ -654,7 +653,7 @@ public class bloodUITest : MonoBehaviour
         }        
         if(levelName.Equals("Level_3"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level03HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level03HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level03HighScoresFast[i].points)
                 {
@@ -667,7 +666,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_4"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level04HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level04HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level04HighScoresFast[i].points)
                 {
@@ -680,7 +679,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_5"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level05HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level05HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level05HighScoresFast[i].points)
                 {
@@ -693,7 +692,7 @@ public class bloodUITest : MonoBehaviour
         }        
         if(levelName.Equals("Level_6"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level06HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level06HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level06HighScoresFast[i].points)
                 {
@@ -706,7 +705,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_7"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level07HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level07HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level07HighScoresFast[i].points)
                 {
@@ -719,7 +718,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_8"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level08HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level08HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level08HighScoresFast[i].points)
                 {
@@ -732,7 +731,7 @@ public class bloodUITest : MonoBehaviour
         }        
         if(levelName.Equals("Level_9"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level09HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level09HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level09HighScoresFast[i].points)
                 {
@@ -745,7 +744,7 @@ public class bloodUITest : MonoBehaviour
         }
         if(levelName.Equals("Level_10"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level10HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level10HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level10HighScoresFast[i].points)
                 {
@@ -758,7 +757,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_11"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level11HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level11HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level11HighScoresFast[i].points)
                 {
@@ -771,7 +770,7 @@ public class bloodUITest : MonoBehaviour
         }        
         if(levelName.Equals("Level_12"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level12HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level12HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level12HighScoresFast[i].points)
                 {
@@ -784,7 +783,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_13"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level13HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level13HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level13HighScoresFast[i].points)
                 {
@@ -797,7 +796,7 @@ public class bloodUITest : MonoBehaviour
         } 
         if(levelName.Equals("Level_14"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level14HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level14HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level14HighScoresFast[i].points)
                 {
@@ -810,7 +809,7 @@ public class bloodUITest : MonoBehaviour
         }        
         if(levelName.Equals("Level_15"))
         {
-            for(int i = 0; i < GameManager.managerInstance.level15HighScoresFast.Count - 1; i++)
+            for(int i = 0; i < GameManager.managerInstance.level15HighScoresFast.Count; i++)
             {
                 if(newScore >= GameManager.managerInstance.level15HighScoresFast[i].points)
                 {

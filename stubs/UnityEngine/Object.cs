@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
+        public override bool Equals(object other) { return other == null ? IsNull(this) : ReferenceEquals(this, other); }
 
         public override int GetHashCode() { return base.GetHashCode(); }
 

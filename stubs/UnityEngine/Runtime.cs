@@ -152,6 +152,8 @@ namespace UnityEngine
     /// <summary>The host sets the resolutions the machine offers.</summary>
     public static class Screen
     {
+        static Screen() { Reset(); }
+
         public static int width { get; private set; }
 
         public static int height { get; private set; }
