@@ -205,7 +205,7 @@ public static class Program
         {
             Type type = component.GetType();
             var values = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.DeclaringType != typeof(Object)).Select(f => f.Name + "=" + Format(f.GetValue(component)))
-                .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(Object) && p.GetIndexParameters().Length == 0 && p.CanRead)
+                .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(Behaviour) && p.DeclaringType != typeof(Object) && p.GetIndexParameters().Length == 0 && p.CanRead)
                 .Select(p => p.Name + "=" + Format(p.GetValue(component))));
             Console.WriteLine("  " + type.Name + ": " + string.Join(", ", values));
         }
@@ -223,6 +223,8 @@ public static class Program
             return "{" + string.Join(", ", dictionary.Keys.Cast<object>().Select(k => k + ": " + Format(dictionary[k]))) + "}";
         if (value is IEnumerable items)
             return "[" + string.Join(", ", items.Cast<object>().Take(12).Select(Format)) + "]";
+        if (value.GetType().IsClass && value.GetType().Assembly == typeof(GameManager).Assembly)
+            return "(" + string.Join(" ", value.GetType().GetFields().Select(f => Format(f.GetValue(value)))) + ")";
         if (value is float f)
             return f.ToString("0.###", CultureInfo.InvariantCulture);
         return System.Convert.ToString(value, CultureInfo.InvariantCulture);
