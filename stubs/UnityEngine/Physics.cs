@@ -133,7 +133,8 @@ namespace UnityEngine
                 Collisions(hits);
         }
 
-        void Triggers()
+        /// <summary>Sends enter and exit as the boxes start and stop overlapping, moved or placed.</summary>
+        internal void Triggers()
         {
             List<Collider> now = Physics.colliders.Where(c => c.live && c.isTrigger && c.gameObject != gameObject && Overlaps(c)).ToList();
             foreach (Collider trigger in now.Except(m_Triggers).ToList())
@@ -194,6 +195,13 @@ namespace UnityEngine
         internal static readonly List<Collider> colliders = new List<Collider>();
 
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+        /// <summary>The physics step before Update: a mover placed into or out of a trigger hears of it too.</summary>
+        internal static void Step()
+        {
+            foreach (CharacterController mover in colliders.OfType<CharacterController>().Where(c => c.live).ToList())
+                mover.Triggers();
+        }
 
         internal static void Reset()
         {
