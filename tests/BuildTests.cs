@@ -233,7 +233,7 @@ public class BuildTests : Game
             Assert.Equal(place.position, spawned.position);
             float yaw = spawned.eulerAngles.y;
             Assert.True(yaw % 90f < 0.01f || yaw % 90f > 89.99f, "yaw " + yaw);
-            turns.Add(Mathf.RoundToInt(yaw / 90f) % 4);
+            turns.Add((int)Math.Round(yaw / 90f) % 4);
         }
         Assert.True(turns.Count > 1);
 

@@ -222,6 +222,11 @@ public class MenuTests : Game
         Wait(0.5f);
         Input.SetAxis("Mouse X", 0f);
         Input.SetAxis("Mouse Y", 0f);
-        return new Vector2(Mathf.DeltaAngle(yaw, player.eulerAngles.y), Mathf.DeltaAngle(pitch, camera.localEulerAngles.x));
+        return new Vector2(Turn(yaw, player.eulerAngles.y), Turn(pitch, camera.localEulerAngles.x));
+    }
+
+    static float Turn(float from, float to)
+    {
+        return (to - from + 540f) % 360f - 180f;
     }
 }

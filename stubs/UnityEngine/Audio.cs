@@ -47,7 +47,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public float panStereo;
         public bool mute;
-        public bool loop;
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_OneShotEnd = -1f;
         [NonSerialized] public AudioClip lastClip;

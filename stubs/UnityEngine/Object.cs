@@ -146,8 +146,6 @@ namespace UnityEngine
                 Engine.StopCoroutinesUnder(this);
         }
 
-        public bool CompareTag(string other) { return tag == other; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -235,8 +233,6 @@ namespace UnityEngine
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-        public bool CompareTag(string other) { return gameObject.tag == other; }
-
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -254,8 +250,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     /// <summary>
@@ -274,7 +268,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo method = Engine.FindMessage(GetType(), methodName, false);
+            MethodInfo method = Engine.FindMessage(GetType(), methodName);
             return StartCoroutine((System.Collections.IEnumerator)method.Invoke(this, null));
         }
 
@@ -290,13 +284,5 @@ namespace UnityEngine
             if (routine != null)
                 routine.done = true;
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this))
-                c.done = true;
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public int targetDisplay;
-        public float fieldOfView = 60f;
 
         /// <summary>The first active camera tagged MainCamera.</summary>
         public static Camera main
@@ -21,7 +20,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 position)
         {
             float w = Math.Max(Screen.width, 1), h = Math.Max(Screen.height, 1);
-            float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float tan = (float)Math.Tan(30f * Mathf.Deg2Rad);
             Vector3 local = new Vector3((position.x / w * 2f - 1f) * tan * w / h, (position.y / h * 2f - 1f) * tan, 1f);
             return new Ray(transform.position, transform.rotation * local);
         }
@@ -67,7 +66,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         [NonSerialized] Material m_Own;
 
@@ -101,8 +99,6 @@ namespace UnityEngine
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
 
         public void SetInteger(string name, int value) { ints[name] = value; }
-
-        public int GetInteger(string name) { return ints.TryGetValue(name, out int value) ? value : 0; }
 
         public void SetTrigger(string name) { triggers.Add(name); }
     }

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public static float unscaledTime { get; private set; }
 
-        public static int frameCount { get { return Engine.frameCount; } }
-
         internal static void Advance(float seconds)
         {
             unscaledDeltaTime = seconds;
@@ -83,8 +81,6 @@ namespace UnityEngine
 
         public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
-        public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
-
         public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
@@ -132,8 +128,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 

@@ -30,8 +30,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>For the host: adds a scene to the build list, with the code that builds its objects.</summary>
         public static void AddToBuildList(string name, Action build) { buildList.Add((name, build)); }
 
-        public static int sceneCountInBuildSettings { get { return buildList.Count; } }
-
         public static Scene GetActiveScene() { return active; }
 
         /// <summary>Takes effect at the end of the frame.</summary>

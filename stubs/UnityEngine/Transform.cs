@@ -83,8 +83,6 @@ namespace UnityEngine
 
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
         /// <summary>A child by name, inactive ones too; a path "A/B" walks down.</summary>
         public Transform Find(string name)
         {
@@ -110,8 +108,6 @@ namespace UnityEngine
             }
             return false;
         }
-
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
 
         internal override void OnDestroyed()
         {
