@@ -85,6 +85,15 @@ public static class Scenes
         return sources;
     }
 
+    /// <summary>Rhea's sounds: effects on her first AudioSource, her voice on the second.</summary>
+    static void Voice(GameObject rhea)
+    {
+        AudioSource[] sources = Sources(rhea, 2);
+        RheaSounds sounds = rhea.AddComponent<RheaSounds>();
+        sounds.SFXAudioSource = sources[0];
+        sounds.voiceAudioSource = sources[1];
+    }
+
     static Slider MakeSlider(string name, Transform parent, float min, float max)
     {
         Slider slider = Make(name, parent).AddComponent<Slider>();
@@ -168,10 +177,7 @@ public static class Scenes
         GameObject rhea = Make("Rhea");
         rhea.AddComponent<Animator>();
         rhea.AddComponent<StartMenuRheaAnimations>();
-        AudioSource[] voices = Sources(rhea, 2);
-        RheaSounds sounds = rhea.AddComponent<RheaSounds>();
-        sounds.SFXAudioSource = voices[0];
-        sounds.voiceAudioSource = voices[1];
+        Voice(rhea);
         manager.GetComponent<CameraController>().player = rhea;
     }
 
@@ -238,10 +244,7 @@ public static class Scenes
         player.AddComponent<CharacterController>();
         player.AddComponent<CapsuleCollider>();
         player.AddComponent<Rigidbody>();
-        AudioSource[] sources = Sources(player, 2);
-        RheaSounds sounds = player.AddComponent<RheaSounds>();
-        sounds.SFXAudioSource = sources[0];
-        sounds.voiceAudioSource = sources[1];
+        Voice(player);
         if (practice)
         {
             player.AddComponent<FirstPersonController>().canvasOnThisLevel = build.AddComponent<Canvas>();
