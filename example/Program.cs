@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -64,7 +65,11 @@ public static class Program
                 Drag(words[1], words[2]);
                 break;
             case "rightclick":
-                WithObject(words[1], go => Send<IPointerClickHandler>(go, h => h.OnPointerClick(Pointer(PointerEventData.InputButton.Right))));
+                WithObject(words[1], go =>
+                {
+                    if (TakesPointer(go))
+                        Send<IPointerClickHandler>(go, h => h.OnPointerClick(Pointer(PointerEventData.InputButton.Right)));
+                });
                 break;
             case "type":
                 WithObject(words[1], go => go.GetComponent<InputField>().text = rest.Substring(words[1].Length).Trim());
@@ -178,6 +183,23 @@ public static class Program
             action(handler);
     }
 
+    /// <summary>
+    /// As the event system's raycast: no pointer event reaches an object under a CanvasGroup that
+    /// does not block raycasts. Says so when it does not.
+    /// </summary>
+    static bool TakesPointer(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponents<CanvasGroup>().Any(g => !g.blocksRaycasts))
+            {
+                Console.WriteLine("No pointer reaches " + go.name + ": the CanvasGroup on " + t.name + " does not block raycasts");
+                return false;
+            }
+        }
+        return true;
+    }
+
     /// <summary>Begin drag, drag to the target, drop on it where it takes drops, end drag.</summary>
     static void Drag(string path, string toPath)
     {
@@ -189,6 +211,8 @@ public static class Program
         }
         WithObject(path, go =>
         {
+            if (!TakesPointer(go) || !TakesPointer(target))
+                return;
             Send<IBeginDragHandler>(go, h => h.OnBeginDrag(Pointer(PointerEventData.InputButton.Left)));
             Input.mousePosition = target.transform.position;
             Send<IDragHandler>(go, h => h.OnDrag(Pointer(PointerEventData.InputButton.Left)));
@@ -197,10 +221,10 @@ public static class Program
         });
     }
 
-    /// <summary>Whether the object is active, its position, and each component's public state.</summary>
+    /// <summary>Whether the object is active, its position and rotation, and each component's public state.</summary>
     static void Show(GameObject go)
     {
-        Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", tag " + go.tag + ", position " + go.transform.position + ", children " + go.transform.childCount);
+        Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", tag " + go.tag + ", position " + go.transform.position + ", rotation " + go.transform.eulerAngles + ", children " + go.transform.childCount);
         foreach (Component component in go.GetComponents<Component>().Skip(1))
         {
             Type type = component.GetType();
@@ -215,6 +239,8 @@ public static class Program
     {
         if (value == null || value is Object o && !o)
             return "null";
+        if (value is PostProcessingProfile profile)
+            return "(focusDistance " + Format(profile.depthOfField.settings.focusDistance) + ")";
         if (value is Object obj)
             return obj.name;
         if (value is string text)
@@ -223,7 +249,7 @@ public static class Program
             return "{" + string.Join(", ", dictionary.Keys.Cast<object>().Select(k => k + ": " + Format(dictionary[k]))) + "}";
         if (value is IEnumerable items)
             return "[" + string.Join(", ", items.Cast<object>().Take(12).Select(Format)) + "]";
-        if (value.GetType().IsClass && value.GetType().Assembly == typeof(GameManager).Assembly)
+        if (value.GetType().IsClass && value.GetType().Assembly == typeof(GameManager).Assembly || value is AnimationEvent)
             return "(" + string.Join(" ", value.GetType().GetFields().Select(f => Format(f.GetValue(value)))) + ")";
         if (value is float f)
             return f.ToString("0.###", CultureInfo.InvariantCulture);

@@ -175,7 +175,7 @@ public static class Scenes
         buttons.optionOther = Make("OptionsOther", menu.transform);
 
         GameObject rhea = Make("Rhea");
-        rhea.AddComponent<Animator>();
+        rhea.AddComponent<Animator>().events.Add(new AnimationEvent { functionName = "RandomlyChangeAnimation", interval = 4f });
         rhea.AddComponent<StartMenuRheaAnimations>();
         Voice(rhea);
         manager.GetComponent<CameraController>().player = rhea;
@@ -206,9 +206,6 @@ public static class Scenes
         overview.transform.position = new Vector3(0f, 30f, -20f);
         overview.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
         overview.AddComponent<Camera>();
-        overview.AddComponent<PostProcessingBehaviour>().profile = new PostProcessingProfile();
-        overview.GetComponent<PostProcessingBehaviour>().profile.depthOfField.settings = new DepthOfFieldModel.Settings { focusDistance = 10f };
-        overview.AddComponent<DofFocus>();
         GameObject fly = Make("FlyCamera");
         fly.transform.position = new Vector3(0f, 20f, -10f);
         fly.AddComponent<FlyCameraController>();
@@ -222,7 +219,6 @@ public static class Scenes
             GameObject vo = Make("BuildVOControl");
             AudioSource voice = vo.AddComponent<AudioSource>();
             voice.clip = AudioClip.Create("BuildPhaseVO", 80000, 1, 8000, false);
-            voice.Play();
             start.TBVO = vo.AddComponent<BuildVOControl>();
         }
         if (practice)
@@ -247,26 +243,38 @@ public static class Scenes
         Voice(player);
         if (practice)
         {
-            player.AddComponent<FirstPersonController>().canvasOnThisLevel = build.AddComponent<Canvas>();
+            FirstPersonController controller = player.AddComponent<FirstPersonController>();
+            controller.canvasOnThisLevel = build.AddComponent<Canvas>();
+            controller.jumpSpeed = 8f;
         }
         else
         {
-            player.AddComponent<Movement>().canvasOnThisLevel = build.AddComponent<Canvas>();
+            Movement movement = player.AddComponent<Movement>();
+            movement.canvasOnThisLevel = build.AddComponent<Canvas>();
+            movement.jumpSpeed = 8f;
             CharTEST character = player.AddComponent<CharTEST>();
             character.bloodObject = overlay;
             character.buildObject = build;
         }
 
-        GameObject head = Make("FirstPersonCamera", player.transform, new Vector3(0f, 0.7f, 0f));
+        GameObject head = Make("FirstPersonCamera", player.transform, "MainCamera");
+        head.transform.localPosition = new Vector3(0f, 0.7f, 0f);
         head.AddComponent<Camera>();
         head.AddComponent<SimpleSmoothMouseLook>();
         head.AddComponent<ShakeCamera>();
+        head.AddComponent<PostProcessingBehaviour>().profile = new PostProcessingProfile();
+        head.GetComponent<PostProcessingBehaviour>().profile.depthOfField.settings = new DepthOfFieldModel.Settings { focusDistance = 10f };
+        head.AddComponent<DofFocus>();
         GameObject second = Make("SecondCamera", player.transform, new Vector3(0f, 0.7f, -0.3f));
         second.AddComponent<Camera>();
         second.AddComponent<SimpleSmoothMouseLook>();
         GameObject model = Make("SM_Rhea", player.transform);
-        model.AddComponent<Animator>();
-        model.AddComponent<AudioSource>();
+        Animator animator = model.AddComponent<Animator>();
+        foreach (string run in new[] { "forward", "forwardLeft", "forwardRight", "back", "backLeft", "backRight", "strafeLeft", "strafeRight" })
+            animator.events.Add(new AnimationEvent { functionName = "PlaySound", interval = 0.35f, whileBool = run });
+        AudioSource steps = model.AddComponent<AudioSource>();
+        steps.clip = (AudioClip)Resources.Load("Audio/SFX/S_Rhea_Walk");
+        steps.playOnAwake = false;
         model.AddComponent<AnimationSoundEvent>();
         return player;
     }
@@ -324,7 +332,7 @@ public static class Scenes
 
     /// <summary>
     /// The pieces as prefabs under an inactive root: a UI piece for the map whose piecePrefab is a
-    /// world piece. The second kind carries WaterSounds.
+    /// world piece. The second kind's own sound plays on a child after its particles, with WaterSounds.
     /// </summary>
     static GameObject[] Pieces(Transform prefabs)
     {
@@ -336,9 +344,13 @@ public static class Scenes
             world.AddComponent<BoxCollider>().size = new Vector3(4f, 1f, 4f);
             world.AddComponent<AudioSource>();
             world.AddComponent<BuildSounds>();
-            if (kinds[i] == "Water")
-                world.AddComponent<WaterSounds>();
             Particles("Dust", world.transform, 1f);
+            if (kinds[i] == "Water")
+            {
+                GameObject water = Make("WaterSound", world.transform);
+                water.AddComponent<AudioSource>().clip = AudioClip.Create("Water", 8000, 1, 8000, false);
+                water.AddComponent<WaterSounds>();
+            }
 
             GameObject ui = Make("P_" + kinds[i], prefabs, "Map");
             ui.AddComponent<CanvasGroup>();

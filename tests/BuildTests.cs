@@ -148,10 +148,17 @@ public class BuildTests : Game
         Wait(0.4f);
         GameObject placed = Platform();
         Drag(placed, Slot(5));
-        GameObject unplaced = Find(Grid + "Tray/Cell_1/P_Water(Clone)");
+        GameObject unplaced = Platform();
+        Drag(Find(Grid + "Tray/Cell_1/P_Water(Clone)"), Slot(6));
+        AudioSource water = Get<AudioSource>("PieceTransform/Water(Clone)/WaterSound");
+        Wait(Frame);
+        Assert.True(water.isPlaying && water.mute);
 
         Get<BuildingUIScript>("BuildCanvas").StartRunning();
         Engine.RunFrame(Frame);
+        Assert.False(water.mute);
+        Program.Run("drag " + Cell0 + "P_Platform(Clone) " + Grid + "Slot_7");
+        Assert.Equal("Pieces used: 2", PiecesUsed().text);
 
         CanvasGroup map = Get<CanvasGroup>("BuildCanvas/Map");
         Assert.Equal(0f, map.alpha);

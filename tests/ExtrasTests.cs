@@ -101,25 +101,32 @@ public class ExtrasTests : Game
     }
 
     [Fact]
-    public void DepthOfFieldDriftsOutOnAMissEasesToTheAimedDistanceAndResetsOnDestroy()
+    public void DepthOfFieldFollowsRheasAimToTheWallDriftsOutOnAMissAndResetsOnDestroy()
     {
         Load("Level_1");
-        GameObject overview = Find("OverviewCamera");
-        PostProcessingProfile profile = overview.GetComponent<PostProcessingBehaviour>().profile;
-        Assert.Same(overview.GetComponent<Camera>(), Camera.main);
-        overview.transform.rotation = Quaternion.Euler(-45f, 0f, 0f);
-        Wait(1f);
-        float drifted = profile.depthOfField.settings.focusDistance;
-        Assert.True(drifted > 15f);
-
-        overview.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
-        float floor = 30f * Mathf.Sqrt(2f);
+        Get<BuildingUIScript>("BuildCanvas").StartRunning();
+        Wait(Frame);
+        GameObject head = Find("Rhea/FirstPersonCamera");
+        PostProcessingProfile profile = head.GetComponent<PostProcessingBehaviour>().profile;
+        Assert.Same(head.GetComponent<Camera>(), Camera.main);
+        Transform rhea = Find("Rhea").transform;
+        rhea.position = new Vector3(0f, 1f, 19f);
+        Input.SetAxis("Mouse X", 1f);
+        Wait(0.25f);
+        Input.SetAxis("Mouse X", 0f);
         Wait(0.5f);
-        Assert.InRange(profile.depthOfField.settings.focusDistance, drifted + 5f, floor - 2f);
+        float wall = 2.5f / (float)System.Math.Sin(rhea.eulerAngles.y * Mathf.Deg2Rad);
+        Assert.InRange(wall, 2.5f, 5f);
         Wait(5f);
-        Assert.InRange(profile.depthOfField.settings.focusDistance, floor - 0.5f, floor + 0.5f);
+        Assert.InRange(profile.depthOfField.settings.focusDistance, wall - 0.5f, wall + 0.5f);
 
-        UnityEngine.Object.Destroy(overview);
+        Input.SetAxis("Mouse X", -1f);
+        Wait(0.25f);
+        Input.SetAxis("Mouse X", 0f);
+        Wait(1f);
+        Assert.True(profile.depthOfField.settings.focusDistance > 10f);
+
+        UnityEngine.Object.Destroy(head);
         Wait(Frame);
         Assert.Equal(10f, profile.depthOfField.settings.focusDistance);
     }

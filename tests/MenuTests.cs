@@ -51,7 +51,7 @@ public class MenuTests : Game
         Assert.True(music.isPlaying);
         Assert.Equal("Slow Energy", music.clip.name);
 
-        Get<StartMenuRheaAnimations>("Rhea").RandomlyChangeAnimation();
+        Wait(4f);
         Assert.InRange(Get<Animator>("Rhea").ints["state"], 0, 3);
         Assert.Empty(Engine.errors);
     }

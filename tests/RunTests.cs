@@ -36,11 +36,15 @@ public class RunTests : Game
     public void RunningJumpingAndWallJumpingMoveRheaWithAnimationsAndSounds()
     {
         StartRun();
+        AudioSource steps = Get<AudioSource>("Rhea/SM_Rhea");
+        Wait(0.5f);
+        Assert.Null(steps.lastClip);
         Input.SetAxis("Vertical", 1f);
         Wait(0.5f);
         Assert.InRange(rhea.transform.position.z, 1.4f, 1.6f);
         Assert.True(rhea.GetComponent<CharacterController>().isGrounded);
         Assert.True(Anim.GetBool("forward"));
+        Assert.Equal("S_Rhea_Walk", steps.lastClip.name);
 
         Input.Press("Jump");
         Wait(Frame);
@@ -48,8 +52,10 @@ public class RunTests : Game
         Assert.True(Anim.GetBool("jumping"));
         Assert.StartsWith("S_Rhea_Jump3-", Sounds.SFXAudioSource.lastClip.name);
         Assert.StartsWith("Jump_", Sounds.voiceAudioSource.lastClip.name);
+        Wait(0.4f);
+        Assert.InRange(rhea.transform.position.y, 2.5f, 2.8f);
 
-        Wait(1f);
+        Wait(0.6f);
         Input.SetAxis("Vertical", 0f);
         Input.SetAxis("Horizontal", 1f);
         rhea.transform.position = new Vector3(2f, 2f, 19f);

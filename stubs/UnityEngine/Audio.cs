@@ -37,8 +37,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Play sounds the clip until Stop; PlayOneShot sounds for the clip's length. The host reads the
-    /// last clip started and its scale.
+    /// Play sounds the clip until Stop, and starts when the object wakes if playOnAwake; PlayOneShot
+    /// sounds for the clip's length. The host reads the last clip started and its scale.
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -47,12 +47,19 @@ namespace UnityEngine
         public float pitch = 1f;
         public float panStereo;
         public bool mute;
+        public bool playOnAwake = true;
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_OneShotEnd = -1f;
         [NonSerialized] public AudioClip lastClip;
         [NonSerialized] public float lastScale;
 
         public bool isPlaying { get { return m_Playing || Time.unscaledTime < m_OneShotEnd; } }
+
+        internal override void Wake()
+        {
+            if (playOnAwake)
+                Play();
+        }
 
         public void Play()
         {

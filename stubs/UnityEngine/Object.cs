@@ -250,6 +250,10 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
+        [NonSerialized] internal bool awoken;
+
+        /// <summary>Called once, when its object is first awake and active.</summary>
+        internal virtual void Wake() { }
     }
 
     /// <summary>
@@ -258,8 +262,9 @@ namespace UnityEngine
     /// </summary>
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken;
         [NonSerialized] internal bool started;
+
+        internal override void Wake() { Engine.Send(this, "Awake", null); }
 
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine)
         {

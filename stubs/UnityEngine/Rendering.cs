@@ -86,13 +86,26 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object { }
 
-    /// <summary>Holds its parameters for the scripts and the host to read.</summary>
+    /// <summary>
+    /// An event that a clip holds: its message is sent every interval seconds while the clip plays,
+    /// that is always, or only while its bool parameter is on.
+    /// </summary>
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float interval;
+        public string whileBool;
+        internal float elapsed;
+    }
+
+    /// <summary>Holds its parameters for the scripts and the host to read, and sends its clips' events.</summary>
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public readonly List<string> triggers = new List<string>();
+        public readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
 
@@ -101,6 +114,26 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { ints[name] = value; }
 
         public void SetTrigger(string name) { triggers.Add(name); }
+
+        /// <summary>After Update: sends to the object, as SendMessage does, each event whose interval has passed.</summary>
+        internal void Step()
+        {
+            if (!enabled || !gameObject.activeInHierarchy)
+                return;
+            foreach (AnimationEvent e in events)
+            {
+                if (e.whileBool != null && !GetBool(e.whileBool))
+                {
+                    e.elapsed = 0f;
+                    continue;
+                }
+                e.elapsed += Time.deltaTime;
+                if (e.elapsed < e.interval)
+                    continue;
+                e.elapsed -= e.interval;
+                Engine.SendToObject(gameObject, e.functionName, null);
+            }
+        }
     }
 
     /// <summary>A burst emits for its duration, which the host sets; 0 emits until Stop.</summary>

@@ -32,7 +32,14 @@ namespace UnityEngine.UI
     {
         public float minValue;
         public float maxValue = 1f;
-        public float value;
+        float m_Value;
+
+        /// <summary>Stays within minValue..maxValue.</summary>
+        public float value
+        {
+            get { return m_Value; }
+            set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
+        }
     }
 
     public class Toggle : Selectable
@@ -52,8 +59,19 @@ namespace UnityEngine.UI
         }
 
         public List<OptionData> options = new List<OptionData>();
-        public int value;
         public string captionText = "";
+        int m_Value;
+
+        /// <summary>Stays within the options, and the caption shows the option set.</summary>
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                m_Value = Math.Max(0, Math.Min(value, options.Count - 1));
+                RefreshShownValue();
+            }
+        }
 
         public void ClearOptions()
         {
