@@ -153,7 +153,7 @@ public static class Scenes
 
     static void Menu()
     {
-        GameManager manager = Manager();
+        Manager();
         Make("Main Camera", null, "MainCamera").AddComponent<Camera>();
 
         GameObject menu = Make("Menu");
@@ -174,11 +174,10 @@ public static class Scenes
         SoundOptions(buttons.optionSounds.transform);
         buttons.optionOther = Make("OptionsOther", menu.transform);
 
-        GameObject rhea = Make("Rhea");
+        GameObject rhea = Make("Rhea", null, "Player");
         rhea.AddComponent<Animator>().events.Add(new AnimationEvent { functionName = "RandomlyChangeAnimation", interval = 4f });
         rhea.AddComponent<StartMenuRheaAnimations>();
         Voice(rhea);
-        manager.GetComponent<CameraController>().player = rhea;
     }
 
     static void Credits()

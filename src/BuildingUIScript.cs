@@ -313,6 +313,7 @@ public class BuildingUIScript : MonoBehaviour {
             GameManager.managerInstance.pause = false;
             GameManager.managerInstance.campaign = false;
             GameManager.managerInstance.currentcampaignlevel = 0;
+            GameManager.managerInstance.SetNotFirstPerson();
             Cursor.visible = true;
             // LoadScene takes effect on a later frame, so the music calls below still run this
             // frame.

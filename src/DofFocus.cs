@@ -24,7 +24,8 @@ public class DofFocus : MonoBehaviour
 
         // Eases focus toward the hit distance each frame; focusSpeed 2 at 60fps moves about 3% of
         // the gap per frame.
-        settings.focusDistance = Mathf.Lerp(settings.focusDistance, distanceToTarget, Time.deltaTime * focusSpeed);
+        if(distanceToTarget >= 0.01)
+            settings.focusDistance = Mathf.Lerp(settings.focusDistance, distanceToTarget, Time.deltaTime * focusSpeed);
 
         // A distance near zero means the ray missed and returned our own position, so focus drifts
         // out to 50 instead.

@@ -226,7 +226,7 @@ public class GameManager : MonoBehaviour {
             {
                 allLevels[i][j].name = names[j];
                 allLevels[i][j].time = time + (j);
-                allLevels[i][j].used = mins[i] - 9 + j;
+                allLevels[i][j].used = mins[i] - 10 + j;
                 allLevels[i][j].points = CalculateScore(time + (j), (mins[i] - 10 + j));
             }
         }
@@ -286,11 +286,14 @@ public class GameManager : MonoBehaviour {
             // The binder limits deserialization to the score types listed in SaveDataBinder. Any
             // other type name in the file makes Deserialize throw.
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath
-            + "/saveData.dat", FileMode.Open);
-            // A corrupt file or an unexpected type throws here, and Awake does not catch it.
-            LevelData levelData = (LevelData)bf.Deserialize(file);
-            file.Close();
+            LevelData levelData;
+            using (FileStream file = File.Open(Application.persistentDataPath
+            + "/saveData.dat", FileMode.Open))
+            {
+                // A corrupt file or an unexpected type throws here, and Awake does not catch it; the
+                // file is closed either way, so the next Save overwrites it.
+                levelData = (LevelData)bf.Deserialize(file);
+            }
             level01HighScoresFast = levelData.level01HighScoresFast;
             level02HighScoresFast = levelData.level02HighScoresFast;
             level03HighScoresFast = levelData.level03HighScoresFast;
@@ -416,6 +419,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void changeTheMasterVolume(float volume)
 	{
+		masterVolume = volume;
 		// Values at or below -50 dB are treated as off and pushed to -80 dB, the mixer's floor.
 		// Without this, the bottom of the slider would still be faintly audible.
 		if (volume > -50.0f)
@@ -430,6 +434,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void changeTheMusicVolume(float volume)
 	{
+		musicVolume = volume;
 		if (volume > -50.0f)
 		{
 			grandMasterFlash.SetFloat ("MusicVolume", volume);
@@ -442,6 +447,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void changeTheSFXVolume(float volume)
 	{
+		sfxVolume = volume;
 		if (volume > -50.0f)
 		{
 			grandMasterFlash.SetFloat("SFXVolume", volume);
@@ -456,6 +462,7 @@ public class GameManager : MonoBehaviour {
 	}
     public void changeTheDialogueVolume(float volume)
     {
+        dialogueVolume = volume;
         if (volume > -50.0f)
         {
             grandMasterFlash.SetFloat("DialogueVolume", volume);

@@ -10,6 +10,7 @@ public class StartMenuRheaAnimations : MonoBehaviour
     void Start()
     {
         rheaMainMenu = GetComponent<Animator>();
+        GameManager.managerInstance.GetThePlayer();
         GameManager.managerInstance.musicPlayer.SetMusic(MusicPlayer.MusicClips.MenuMusic, 1f);
     }
 

@@ -123,8 +123,8 @@ public class ExtrasTests : Game
         Input.SetAxis("Mouse X", -1f);
         Wait(0.25f);
         Input.SetAxis("Mouse X", 0f);
-        Wait(1f);
-        Assert.True(profile.depthOfField.settings.focusDistance > 10f);
+        Wait(4f);
+        Assert.InRange(profile.depthOfField.settings.focusDistance, 49f, 50f);
 
         UnityEngine.Object.Destroy(head);
         Wait(Frame);

@@ -120,6 +120,7 @@ public class GoalTests : Game
         ui.MainMenu();
         Wait(2 * Frame);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.False(Manager.firstPerson);
         Assert.Empty(Engine.errors);
     }
 

@@ -105,8 +105,9 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void SoundOptionsSetTheMixerAndPlayTheTestSounds()
+    public void SoundOptionsSetTheMixerAndPlayTheTestSoundsAfterALevelAndReopenWhereLeft()
     {
+        Load("Level_2");
         Load("Menu");
         MenuButtons menu = Get<MenuButtons>("Menu");
         menu.OptionSounds();
@@ -126,6 +127,9 @@ public class MenuTests : Game
         AudioSource dialogue = Get<AudioSource>("Menu");
         Assert.True(dialogue.isPlaying);
         Assert.Equal("S_Rhea_Jump2", dialogue.lastClip.name);
+        Load("Menu");
+        Get<MenuButtons>("Menu").OptionSounds();
+        Assert.Equal(-10f, Get<Slider>("Menu/OptionsSounds/MasterVolume").value);
         Assert.Empty(Engine.errors);
     }
 

@@ -46,6 +46,7 @@ public class SaveTests : Game
                 Assert.True(table[j].points < table[j - 1].points);
         }
         Assert.Equal(2500f, Manager.level01HighScoresFast[0].points, 3);
+        Assert.Equal(11, Manager.level01HighScoresFast[0].used);
     }
 
     [Fact]
@@ -62,6 +63,9 @@ public class SaveTests : Game
 
         Assert.Throws<SerializationException>(() => Manager.Load());
         Assert.Same(before, Manager.level01HighScoresFast);
+        Manager.Save();
+        Manager.Load();
+        Assert.Equal(before.Select(row => row.points), Manager.level01HighScoresFast.Select(row => row.points));
     }
 
     [Fact]
