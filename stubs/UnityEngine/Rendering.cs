@@ -106,6 +106,11 @@ namespace UnityEngine
         public readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public readonly List<string> triggers = new List<string>();
         public readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        internal static readonly List<Animator> all = new List<Animator>();
+
+        internal override void OnAdded() { all.Add(this); }
+
+        internal override void OnDestroyed() { all.Remove(this); }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
 
