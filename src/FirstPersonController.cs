@@ -62,14 +62,9 @@ public class FirstPersonController : MonoBehaviour
             forwardSpeed = Input.GetAxis("Vertical") * movementSpeed;
             sideSpeed = Input.GetAxis("Horizontal") * movementSpeed;
 
-            //This makes the character move down towards the floor through the gravity.
-            if (!characterController.isGrounded)
-            {
-                // Gravity is applied here and again below, so while airborne and unstuck it counts
-                // double each frame.
-                verticalVelocity += Physics.gravity.y * Time.deltaTime;
-            }
-            else
+            //This makes the character move down towards the floor through the gravity, applied once
+            // below.
+            if (characterController.isGrounded)
             {
                 // nulstiller hvis man rør ved jorden, når man rører jorden, så slutter wallJump
                 verticalVelocity = 0;

@@ -70,6 +70,9 @@ public class ExtrasTests : Game
         ui.StartRunning();
         Assert.True(Manager.firstPerson);
         Wait(0.2f);
+        rhea.transform.position = new Vector3(0f, 11f, 25f);
+        Wait(0.5f);
+        Assert.InRange(11f - rhea.transform.position.y, 1.1f, 1.4f);
         rhea.transform.position = new Vector3(0f, -19.5f, 25f);
         Wait(3 * Frame);
         Assert.StartsWith("Falling_", rhea.GetComponent<RheaSounds>().voiceAudioSource.lastClip.name);
