@@ -22,5 +22,6 @@ public class BuildVOControl : MonoBehaviour
             VO.volume = newVolume;
             yield return null;
         }
+        VO.volume = targetVolume;
     }
 }

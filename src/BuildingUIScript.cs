@@ -250,7 +250,7 @@ public class BuildingUIScript : MonoBehaviour {
             GameManager.managerInstance.musicPlayer.SetMusic(MusicPlayer.MusicClips.RunningMusic, 0.2f);
             // Started on crowdControl, so the coroutine's lifetime is tied to that object, not
             // this one.
-            GameManager.managerInstance.crowdControl.StartCoroutine(GameManager.managerInstance.crowdControl.Cheer());
+            GameManager.managerInstance.crowdControl.StartCoroutine("Cheer");
             
             // The map is hidden and lets clicks through during the run.
             foreach (GameObject uiElement in uiElements)

@@ -101,11 +101,11 @@ public class CharTEST : MonoBehaviour {
             sounder.PlayDeathSound();
             // Killbox kills at any life value. Life is left alone here, and QuickRestart sets it
             // back to 2.
-            bloodScript.StartCoroutine(bloodScript.DoubleFade());
+            bloodScript.StartCoroutine("DoubleFade");
             transform.GetChild(0).GetComponent<ShakeCamera>().DoShake();
             // stop pulsating blood
             bloodScript.bloodActive = false;
-            bloodScript.StopCoroutine(bloodScript.BloodPulsating());
+            bloodScript.StopCoroutine("BloodPulsating");
             // quick restart level
             StartCoroutine(QuickRestart(2f));
         }
@@ -132,7 +132,7 @@ public class CharTEST : MonoBehaviour {
             StartCoroutine(WaitForHeartbeat());
             
             bloodScript.bloodActive = true;
-            bloodScript.StartCoroutine(bloodScript.BloodPulsating());
+            bloodScript.StartCoroutine("BloodPulsating");
         }
 
         // if  life is already 0
@@ -141,7 +141,7 @@ public class CharTEST : MonoBehaviour {
             // remove life
             life -= 1;
             //make the screen red (quickly)
-            bloodScript.StartCoroutine(bloodScript.FastDoubleFade());
+            bloodScript.StartCoroutine("FastDoubleFade");
             //make the screen shake
             transform.GetChild(0).GetComponent<ShakeCamera>().DoShake();
 
@@ -149,7 +149,7 @@ public class CharTEST : MonoBehaviour {
             bloodScript.bloodActive = false;
             // Life is now -1, so later triggers skip both branches until QuickRestart sets it back
             // to 2 after 1.3 s.
-            bloodScript.StopCoroutine(bloodScript.BloodPulsating());
+            bloodScript.StopCoroutine("BloodPulsating");
 
             // restart level
             StartCoroutine(QuickRestart(1.3f));
@@ -200,10 +200,10 @@ public class CharTEST : MonoBehaviour {
 
         
         // full restart reset blood/high school screens
-        bloodScript.StopCoroutine(bloodScript.DoubleFade());
-        bloodScript.StopCoroutine(bloodScript.FastDoubleFade());
+        bloodScript.StopCoroutine("DoubleFade");
+        bloodScript.StopCoroutine("FastDoubleFade");
         bloodScript.bloodActive = false;
-        bloodScript.StopCoroutine(bloodScript.BloodPulsating());
+        bloodScript.StopCoroutine("BloodPulsating");
         bloodScript.RemoveFades();
     }
 
@@ -239,10 +239,10 @@ public class CharTEST : MonoBehaviour {
         transform.GetChild(0).gameObject.AddComponent<SimpleSmoothMouseLook>();
         transform.GetChild(1).gameObject.AddComponent<SimpleSmoothMouseLook>();
 
-        bloodScript.StopCoroutine(bloodScript.DoubleFade());
-        bloodScript.StopCoroutine(bloodScript.FastDoubleFade());
+        bloodScript.StopCoroutine("DoubleFade");
+        bloodScript.StopCoroutine("FastDoubleFade");
         bloodScript.bloodActive = false;
-        bloodScript.StopCoroutine(bloodScript.BloodPulsating());
+        bloodScript.StopCoroutine("BloodPulsating");
         bloodScript.RemoveFades();
     }
 
@@ -306,10 +306,10 @@ public class CharTEST : MonoBehaviour {
         sounder.voiceAudioSource.Stop();
 
         // stop blood/death animations
-        bloodScript.StopCoroutine(bloodScript.DoubleFade());
-        bloodScript.StopCoroutine(bloodScript.FastDoubleFade());
+        bloodScript.StopCoroutine("DoubleFade");
+        bloodScript.StopCoroutine("FastDoubleFade");
         bloodScript.bloodActive = false;
-        bloodScript.StopCoroutine(bloodScript.BloodPulsating());
+        bloodScript.StopCoroutine("BloodPulsating");
         bloodScript.RemoveFades();
     }
 

@@ -38,12 +38,12 @@ public class CrowdControl : MonoBehaviour
     {
         float volume = audioS.volume;
         runFade = true;
-        // Setting runFade false from elsewhere pushes i past 1 so the loop ends next check; a zero
-        // duration makes the step infinite and finishes at once.
+        // Setting runFade false from elsewhere ends the fade at its next step without touching the
+        // volume; a zero duration makes the step infinite and finishes at once.
         for (float i = 0.0f; i < 1.0f; i += Time.deltaTime / duration)
         {
             if (!runFade)
-                i = 2.0f;
+                yield break;
 
             float newVolume = Mathf.Lerp(volume, targetVolume, i);
 

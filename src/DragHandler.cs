@@ -15,8 +15,8 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
         else if (eventData.button == PointerEventData.InputButton.Right)
         {
             // Right click sends the piece back to its starting tray, animating to the tray's first
-            // child position.
-            itemBeingDragged = gameObject;
+            // child position. A local, so a piece being dragged meanwhile stays the dragged one.
+            GameObject itemBeingDragged = gameObject;
 
             // Restored so the piece can be clicked and dragged again after returning.
             GetComponent<CanvasGroup>().blocksRaycasts = true;

@@ -21,8 +21,8 @@ public class FlyCameraController : MonoBehaviour
         for (int argIndex = 0; argIndex < commandLineArgs.Length; argIndex++)
         {
             string arg = commandLineArgs[argIndex];
-            // "-flyCamera N" targets display N; a missing or bad number falls back to 1, and too
-            // few displays fall back to display 1.
+            // "-flyCamera N" targets display N; a missing or bad number falls back to 1, and a
+            // negative number or too few displays fall back to display 1.
             if (arg == "-flyCamera")
             {
                 int index = 1;
@@ -31,7 +31,7 @@ public class FlyCameraController : MonoBehaviour
                     index = 1;
                 }
 
-                if (Display.displays.Length > index)
+                if (index >= 0 && Display.displays.Length > index)
                 {
                     camera.targetDisplay = index;
                     Display.displays[index].Activate();

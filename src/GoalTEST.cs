@@ -59,7 +59,7 @@ public class GoalTEST : MonoBehaviour {
 			timerScript.PauseTimer();
 
 			GameManager.managerInstance.musicPlayer.SetMusic(MusicPlayer.MusicClips.FinishMusic, 1.0f);
-			GameManager.managerInstance.crowdControl.StopCoroutine(GameManager.managerInstance.crowdControl.Cheer());
+			GameManager.managerInstance.crowdControl.StopCoroutine("Cheer");
 			
 			GameManager.managerInstance.crowdControl.StartCoroutine(GameManager.managerInstance.crowdControl.FinalFade());
 			GameManager.managerInstance.haveCompleted = true;

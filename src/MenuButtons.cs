@@ -96,6 +96,7 @@ public class MenuButtons : MonoBehaviour
 
         mouseSensetivitySlider.GetComponent<Slider>().value = GameManager.managerInstance.sensitivity.x;
         mouseSmoothnessSlider.GetComponent<Slider>().value = GameManager.managerInstance.smoothing.x;
+        cameraShakeToggle.GetComponent<Toggle>().isOn = GameManager.managerInstance.optionShakeCam;
         invertY.GetComponent<Toggle>().isOn = GameManager.managerInstance.invertY;
         invertX.GetComponent<Toggle>().isOn = GameManager.managerInstance.invertX;
     }

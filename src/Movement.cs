@@ -227,7 +227,7 @@ public class Movement : MonoBehaviour
                     // Roughly half of wall jumps make the crowd cheer.
                     if (UnityEngine.Random.value >= 0.5)
                     {
-                        GameManager.managerInstance.crowdControl.StartCoroutine(GameManager.managerInstance.crowdControl.Cheer());
+                        GameManager.managerInstance.crowdControl.StartCoroutine("Cheer");
                     }
                 }
             }
@@ -352,7 +352,8 @@ public class Movement : MonoBehaviour
                 rheaAnim.SetBool("fireDeath", false);
                 rheaAnim.SetBool("land", true);
             }
-            if (!characterController.isGrounded)
+            // Falling off a ledge counts as in the air once the jump window has passed.
+            if (!characterController.isGrounded && airTime >= 0.3f)
             {
                 inAir = true;
             }

@@ -78,9 +78,9 @@ public class MusicPlayer : MonoBehaviour
 
     private void StopMusic()
     {
-        // currentlyPlaying is not cleared, so asking for the same clip after stopping returns
-        // early and stays silent.
+        // currentlyPlaying is cleared, so asking for the same clip after stopping plays it again.
         audioSource.Stop();
+        currentlyPlaying = null;
     }
 
     /// <summary>

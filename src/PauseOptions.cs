@@ -46,6 +46,7 @@ public class PauseOptions : MonoBehaviour {
         //Setting stored values for sliders
         mouseSensetivitySlider.GetComponent<Slider>().value = GameManager.managerInstance.sensitivity.x;
         mouseSmoothnessSlider.GetComponent<Slider>().value = GameManager.managerInstance.smoothing.x;
+        cameraShakeToggle.GetComponent<Toggle>().isOn = GameManager.managerInstance.optionShakeCam;
         invertY.GetComponent<Toggle>().isOn = GameManager.managerInstance.invertY;
         invertX.GetComponent<Toggle>().isOn = GameManager.managerInstance.invertX;
         masterVolumeSlider.GetComponent<Slider>().value = GameManager.managerInstance.masterVolume;

@@ -158,10 +158,10 @@ public class RheaSounds : MonoBehaviour
     {
 
 
-        SFXAudioSource.panStereo = 0;
-        if (!SFXAudioSource.isPlaying)
+        voiceAudioSource.panStereo = 0;
+        if (!voiceAudioSource.isPlaying)
         {
-            SFXAudioSource.PlayOneShot(jumpSound, 1);
+            voiceAudioSource.PlayOneShot(jumpSound, 1);
         }
 
     }
@@ -204,15 +204,13 @@ public class RheaSounds : MonoBehaviour
         // Pitch and volume share one roll, so a softer step is also a lower one.
         SFXAudioSource.pitch = vol;
         SFXAudioSource.PlayOneShot(walkSound, vol);
-        // Restores pitch so the next sound on this source starts from 1.
-        SFXAudioSource.pitch = 1f;
     }
 
     public void PlayWallSound(float direction)
     {
        
 
-        // Unlike the walk, pitch is left at the rolled value after this call.
+        // As with the walk, pitch is left at the rolled value after this call.
         float vol = Random.Range(volLowRange, volHighRange);
         SFXAudioSource.pitch = vol;
 

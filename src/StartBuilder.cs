@@ -18,12 +18,11 @@ public class StartBuilder : MonoBehaviour
         if(GameManager.managerInstance.firstPerson && !isMoved)
         {
             count += Time.deltaTime;
-            // Count grows every frame and the step is not scaled by deltaTime, so the walls speed
-            // up and the total drop depends on frame rate. At count 1, wall1 drops 0.3 per frame
-            // and the others drop 0.15.
-            wall0.transform.position -= new Vector3(0, speed/2 * count, 0);
-            wall1.transform.position -= new Vector3(0, speed * count, 0);
-            wall3.transform.position -= new Vector3(0, speed/2 * count, 0);
+            // The step is scaled by deltaTime, so wall1 sinks 0.3 a second and the others 0.15,
+            // whatever the frame rate.
+            wall0.transform.position -= new Vector3(0, speed/2 * Time.deltaTime, 0);
+            wall1.transform.position -= new Vector3(0, speed * Time.deltaTime, 0);
+            wall3.transform.position -= new Vector3(0, speed/2 * Time.deltaTime, 0);
 
             if (count > 15f)
             {

@@ -68,8 +68,8 @@ public class Timer : MonoBehaviour
         {
             timer += Time.deltaTime;   
             // Shown as minutes:seconds:milliseconds, e.g. 75.25 gives "1:15:250". Milliseconds are
-            // not padded, so 75.05 gives "1:15:50".
-            string timerString = string.Format("{0}:{1:00}", (int)timer / 60, (int)timer % 60) + ":" + Mathf.Floor((timer - Mathf.Floor(timer)) * 1000);
+            // padded to three digits, so 75.05 gives "1:15:050".
+            string timerString = string.Format("{0}:{1:00}", (int)timer / 60, (int)timer % 60) + ":" + Mathf.Floor((timer - Mathf.Floor(timer)) * 1000).ToString("000");
             timerText.text = timerString;
             alphaColor.a = 1f;
             timerText.color = alphaColor;
@@ -77,8 +77,10 @@ public class Timer : MonoBehaviour
         {
             alphaColor.a = 0;
             timerText.color = alphaColor;
-            // While stopped, the board takes the text's color at zero alpha, which hides it.
-            timerBoard.color = alphaColor;
+            // While stopped, the board keeps its own color at zero alpha, which hides it.
+            Color TCol = timerBoard.color;
+            TCol.a = 0;
+            timerBoard.color = TCol;
         }
 
         // Outside first person both text and board stay hidden, even while the clock runs.

@@ -175,7 +175,7 @@ public class ExtrasTests : Game
     }
 
     [Fact]
-    public void MusicPlayerKeepsItsClipAndStaysSilentForTheClipItStopped()
+    public void MusicPlayerKeepsItsClipAndPlaysTheClipItStoppedAgain()
     {
         Load("Menu");
         MusicPlayer music = Manager.musicPlayer;
@@ -194,7 +194,8 @@ public class ExtrasTests : Game
 
         music.SetMusic(MusicPlayer.MusicClips.NoMusic, 1f);
         music.SetMusic(MusicPlayer.MusicClips.BuildingMusic, 1f);
-        Assert.False(source.isPlaying);
+        Assert.True(source.isPlaying);
+        Assert.Equal("Slaves", source.clip.name);
     }
 
     [Fact]

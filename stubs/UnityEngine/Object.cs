@@ -274,7 +274,16 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo method = Engine.FindMessage(GetType(), methodName);
-            return StartCoroutine((System.Collections.IEnumerator)method.Invoke(this, null));
+            Coroutine c = StartCoroutine((System.Collections.IEnumerator)method.Invoke(this, null));
+            c.methodName = methodName;
+            return c;
+        }
+
+        /// <summary>Stops the routines of this behaviour that StartCoroutine(string) started under that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this && c.methodName == methodName))
+                c.done = true;
         }
 
         /// <summary>Stops that very enumerator; a new one made by the same method stops nothing.</summary>
