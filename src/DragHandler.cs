@@ -29,8 +29,6 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             itemBeingDragged.GetComponent<Piece>().animate = true;
 
             itemBeingDragged.GetComponent<Piece>().ResetPrefabPiece();
-
-            itemBeingDragged = null;
         }
     }
 
