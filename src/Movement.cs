@@ -297,7 +297,7 @@ public class Movement : MonoBehaviour
                 // ends, wall jumping stays possible for walljumpleway seconds.
                 for (int i = 0; i < thisFramesHits.Count; i++)
                 {
-                    if (((object)lastHit.gameObject).Equals((object)thisFramesHits[i].gameObject))
+                    if (lastHit.gameObject.Equals(thisFramesHits[i].gameObject))
                     {
                         timeToWalljumpleway = walljumpleway;
                     }
@@ -422,7 +422,7 @@ public class Movement : MonoBehaviour
                     thisFramesHits.Add(hit);
                     // Touching the same wall again does nothing, so a wall cannot be climbed by
                     // repeated jumps against it.
-                    if (((object)lastHit == null) || (!((object)lastHit.gameObject).Equals((object)hit.gameObject)))
+                    if (lastHit == null || !lastHit.gameObject.Equals(hit.gameObject))
                     {
                         forbiddenMove = hit.normal * movementSpeed;
                         canWallJump = true;
