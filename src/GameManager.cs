@@ -480,11 +480,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public float CalculateScore(float time, int piecesUsed)
     {
-        float convertInt = piecesUsed;
-
-        float calculatedScore = (5500.0f * (100/time)) / convertInt;
-
-        return calculatedScore;
+        return (5500.0f * (100/time)) / piecesUsed;
     }
 }
 

@@ -37,6 +37,6 @@ public class PermanentPieceSpawner : MonoBehaviour
 
         Quaternion rot = location.rotation * Quaternion.Euler(0.0f, random, 0.0f);
         // The piece is parented to the location so it follows that transform.
-        GameObject instantiatedPiece = Instantiate(piecePrefab, location.position + offset, rot, location);
+        Instantiate(piecePrefab, location.position + offset, rot, location);
     }
 }

@@ -121,24 +121,7 @@ public class RheaSounds : MonoBehaviour
     /// </summary>
     public bool HaveIAlreadyPlayed()
     {
-
-        bool havePlayed = true;
-
-        if (!SFXAudioSource.isPlaying)
-        {
-            if (havePlayed)
-            {
-                havePlayed = false;
-            }
-        }
-
-
-
-
-
-        return havePlayed;
-
-
+        return SFXAudioSource.isPlaying;
     }
 
     public void PlayTestSFXSound()
