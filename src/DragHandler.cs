@@ -24,7 +24,7 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             itemBeingDragged.transform.SetParent(itemBeingDragged.GetComponent<Piece>().originalParent);
 
             itemBeingDragged.GetComponent<Piece>().currentLocation = itemBeingDragged.GetComponent<Piece>().transform.position;
-            itemBeingDragged.GetComponent<Piece>().targetLocation = itemBeingDragged.GetComponent<Piece>().originalParent.transform.GetChild(0).transform.position; ;
+            itemBeingDragged.GetComponent<Piece>().targetLocation = itemBeingDragged.GetComponent<Piece>().originalParent.transform.GetChild(0).transform.position;
 
             itemBeingDragged.GetComponent<Piece>().animate = true;
 

@@ -53,7 +53,7 @@ public class LPFactory : MonoBehaviour
             // A copy counts only while its parent matches this object's parent. Moving a copy
             // elsewhere lowers the number shown.
             if (LPKids[i].transform.parent == transform.parent)
-                temp++; ;
+                temp++;
         }
         // Expects the first child's first child to hold a Text.
         this.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = temp.ToString();
