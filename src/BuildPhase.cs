@@ -27,7 +27,7 @@ public class BuildPhase : MonoBehaviour, IHasChanged
             if (child.GetComponent<DragSlot>() && child.GetComponent<DragSlot>().item && child.GetComponent<DragSlot>().item.gameObject.GetComponent<Piece>())
             {
                 //Then update the last know position to the currect
-                child.GetComponent<DragSlot>().item.gameObject.GetComponent<Piece>().MovePiece(child.GetComponent<Location>().WhereToPlacePieace());
+                child.GetComponent<DragSlot>().item.gameObject.GetComponent<Piece>().MovePiece(child.GetComponent<Location>().WhereToPlacePiece());
                 
             }  
         }

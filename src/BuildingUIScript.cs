@@ -361,7 +361,7 @@ public class BuildingUIScript : MonoBehaviour {
         {
             if (childer.GetComponentInChildren<LPFactory>())
             {
-                childer.GetComponentInChildren<LPFactory>().KidaComeHome();
+                childer.GetComponentInChildren<LPFactory>().KidsComeHome();
             }
         }
         // Clears hasBuilt so that the next StartRunning gathers again.

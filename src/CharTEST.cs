@@ -61,7 +61,7 @@ public class CharTEST : MonoBehaviour {
                 if (GameManager.managerInstance.haveCompleted && bloodScript.addNewHighScore)
                 {
                     // save high score and update
-                    bloodScript.SaveScoreAndUpdateLEaderboard();
+                    bloodScript.SaveScoreAndUpdateLeaderboard();
                 }
                 // if a level is completed and not new high score, go to next level
                 if (GameManager.managerInstance.haveCompleted && !bloodScript.addNewHighScore)

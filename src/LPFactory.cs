@@ -72,7 +72,7 @@ public class LPFactory : MonoBehaviour
         }
     }
 
-    public void KidaComeHome()
+    public void KidsComeHome()
     {
         Transform PieceSpawn = GameObject.FindGameObjectWithTag("PieceSpawn").transform;
         for (int i = 0; i < LPKids.Count; i++)
@@ -92,6 +92,6 @@ public class LPFactory : MonoBehaviour
     public IEnumerator WorkDamnit()
     {
         yield return new WaitForSeconds(.1f);
-        KidaComeHome();
+        KidsComeHome();
     }
 }

@@ -164,9 +164,9 @@ public class bloodUITest : MonoBehaviour
     	// Builds minutes, two-digit seconds, then milliseconds padded to three digits. For example,
     	// 125.456 gives "2:05:456". Because of float rounding, the millisecond part can come out
     	// one lower than expected.
-    	string FrormatedTime = string.Format("{0}:{1:00}", (int) time/60, (int) time%60) + ":" + Mathf.Floor((time - Mathf.Floor(time))*1000).ToString("000");
+    	string formattedTime = string.Format("{0}:{1:00}", (int) time/60, (int) time%60) + ":" + Mathf.Floor((time - Mathf.Floor(time))*1000).ToString("000");
     	scoreBoard.transform.GetChild(12).transform.FindChild("NewNAME").GetComponent<Text>().text = GameManager.managerInstance.pName;
-        scoreBoard.transform.GetChild(12).transform.FindChild("NewTIME").GetComponent<Text>().text = FrormatedTime; 
+        scoreBoard.transform.GetChild(12).transform.FindChild("NewTIME").GetComponent<Text>().text = formattedTime; 
         scoreBoard.transform.GetChild(12).transform.FindChild("NewUSED").GetComponent<Text>().text = GameManager.managerInstance.piecesUsed.ToString();
         scoreBoard.transform.GetChild(12).transform.FindChild("NewSCORE").GetComponent<Text>().text = Mathf.Floor(points).ToString(); 
 
@@ -188,8 +188,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level01HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level01HighScoresFast[i].time/60, (int) GameManager.managerInstance.level01HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level01HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level01HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level01HighScoresFast[i].time/60, (int) GameManager.managerInstance.level01HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level01HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level01HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level01HighScoresFast[i].used.ToString();
 
@@ -202,8 +202,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level02HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level02HighScoresFast[i].time/60, (int) GameManager.managerInstance.level02HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level02HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level02HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level02HighScoresFast[i].time/60, (int) GameManager.managerInstance.level02HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level02HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level02HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level02HighScoresFast[i].used.ToString();
 
@@ -216,8 +216,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level03HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level03HighScoresFast[i].time/60, (int) GameManager.managerInstance.level03HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level03HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level03HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level03HighScoresFast[i].time/60, (int) GameManager.managerInstance.level03HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level03HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level03HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level03HighScoresFast[i].used.ToString();
 
@@ -230,8 +230,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level04HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level04HighScoresFast[i].time/60, (int) GameManager.managerInstance.level04HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level04HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level04HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level04HighScoresFast[i].time/60, (int) GameManager.managerInstance.level04HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level04HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level04HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level04HighScoresFast[i].used.ToString();
 
@@ -244,8 +244,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level05HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level05HighScoresFast[i].time/60, (int) GameManager.managerInstance.level05HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level05HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level05HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level05HighScoresFast[i].time/60, (int) GameManager.managerInstance.level05HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level05HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level05HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level05HighScoresFast[i].used.ToString();
 
@@ -258,8 +258,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level06HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level06HighScoresFast[i].time/60, (int) GameManager.managerInstance.level06HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level06HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level06HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level06HighScoresFast[i].time/60, (int) GameManager.managerInstance.level06HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level06HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level06HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level06HighScoresFast[i].used.ToString();
 
@@ -272,8 +272,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level07HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level07HighScoresFast[i].time/60, (int) GameManager.managerInstance.level07HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level07HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level07HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level07HighScoresFast[i].time/60, (int) GameManager.managerInstance.level07HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level07HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level07HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level07HighScoresFast[i].used.ToString();
 
@@ -286,8 +286,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level08HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level08HighScoresFast[i].time/60, (int) GameManager.managerInstance.level08HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level08HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level08HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level08HighScoresFast[i].time/60, (int) GameManager.managerInstance.level08HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level08HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level08HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level08HighScoresFast[i].used.ToString();
 
@@ -300,8 +300,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level09HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level09HighScoresFast[i].time/60, (int) GameManager.managerInstance.level09HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level09HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level09HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level09HighScoresFast[i].time/60, (int) GameManager.managerInstance.level09HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level09HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level09HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level09HighScoresFast[i].used.ToString();
 
@@ -314,8 +314,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level10HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level10HighScoresFast[i].time/60, (int) GameManager.managerInstance.level10HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level10HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level10HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level10HighScoresFast[i].time/60, (int) GameManager.managerInstance.level10HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level10HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level10HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level10HighScoresFast[i].used.ToString();
 
@@ -328,8 +328,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level11HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level11HighScoresFast[i].time/60, (int) GameManager.managerInstance.level11HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level11HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level11HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level11HighScoresFast[i].time/60, (int) GameManager.managerInstance.level11HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level11HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level11HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level11HighScoresFast[i].used.ToString();
 
@@ -342,8 +342,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level12HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level12HighScoresFast[i].time/60, (int) GameManager.managerInstance.level12HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level12HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level12HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level12HighScoresFast[i].time/60, (int) GameManager.managerInstance.level12HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level12HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level12HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level12HighScoresFast[i].used.ToString();
 
@@ -356,8 +356,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level13HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level13HighScoresFast[i].time/60, (int) GameManager.managerInstance.level13HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level13HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level13HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level13HighScoresFast[i].time/60, (int) GameManager.managerInstance.level13HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level13HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level13HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level13HighScoresFast[i].used.ToString();
 
@@ -370,8 +370,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level14HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level14HighScoresFast[i].time/60, (int) GameManager.managerInstance.level14HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level14HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level14HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level14HighScoresFast[i].time/60, (int) GameManager.managerInstance.level14HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level14HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level14HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level14HighScoresFast[i].used.ToString();
 
@@ -384,8 +384,8 @@ public class bloodUITest : MonoBehaviour
             {
                 scoresboardrows[i].transform.GetChild(0).GetComponent<Text>().text = GameManager.managerInstance.level15HighScoresFast[i].name;
 
-                string FrormatedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level15HighScoresFast[i].time/60, (int) GameManager.managerInstance.level15HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level15HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level15HighScoresFast[i].time))*1000).ToString("000");
-                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = FrormatedTime;
+                string formattedTime = string.Format("{0}:{1:00}", (int) GameManager.managerInstance.level15HighScoresFast[i].time/60, (int) GameManager.managerInstance.level15HighScoresFast[i].time%60) + ":" + Mathf.Floor((GameManager.managerInstance.level15HighScoresFast[i].time - Mathf.Floor(GameManager.managerInstance.level15HighScoresFast[i].time))*1000).ToString("000");
+                scoresboardrows[i].transform.GetChild(1).GetComponent<Text>().text = formattedTime;
 
                 scoresboardrows[i].transform.GetChild(2).GetComponent<Text>().text = GameManager.managerInstance.level15HighScoresFast[i].used.ToString();
 
@@ -593,7 +593,7 @@ public class bloodUITest : MonoBehaviour
     /// name. The table is rebuilt after saving so the new entry appears. The options are shown
     /// straight away, while addNewHighScore is cleared a moment later.
     /// </summary>
-    public void SaveScoreAndUpdateLEaderboard()
+    public void SaveScoreAndUpdateLeaderboard()
 	{
 		WriteNameToGame();
 		WriteScore();
