@@ -49,10 +49,10 @@ public class GoalTEST : MonoBehaviour {
 	/// from finishing.
 	/// </summary>
 	void OnTriggerEnter() {
-		var userIsAlive = GameManager.managerInstance.GetPlayer().GetComponent<CharTEST>().life;
+		var playerLife = GameManager.managerInstance.GetPlayer().GetComponent<CharTEST>().life;
 
 
-		if (userIsAlive > 0.0f) {
+		if (playerLife > 0.0f) {
 
 			// The timer is paused first so the time read for the score is the moment the goal was
 			// reached.

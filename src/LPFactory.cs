@@ -47,16 +47,16 @@ public class LPFactory : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        int temp = 0;
+        int kidsAtHome = 0;
         for (int i = 0; i < LPKids.Count; i++)
         {
             // A copy counts only while its parent matches this object's parent. Moving a copy
             // elsewhere lowers the number shown.
             if (LPKids[i].transform.parent == transform.parent)
-                temp++;
+                kidsAtHome++;
         }
         // Expects the first child's first child to hold a Text.
-        this.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = temp.ToString();
+        this.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = kidsAtHome.ToString();
 
     } 
 

@@ -73,11 +73,11 @@ public class WorldBuilder : MonoBehaviour {
 			Vector3 startingPos = new Vector3 (levelBlocks [i].transform.position.x,Random.Range(-1000f,-200f),levelBlocks[i].transform.position.z);
 			currentPositions.Insert (i,startingPos);
 			targetRotations.Insert(i,levelBlocks[i].transform.rotation.eulerAngles.y);
-			float rdn = Random.Range(-1.0f,1.0f);
+			float startingRotation = Random.Range(-1.0f,1.0f);
 			// Random sign picks a spin of plus or minus 1000 degrees, several turns before
 			// settling on the target yaw.
-			rdn = rdn<0.0f?1000:-1000;
-			currentRotations.Insert(i,rdn);
+			startingRotation = startingRotation<0.0f?1000:-1000;
+			currentRotations.Insert(i,startingRotation);
 			lerpSpeed.Insert(i,Random.Range(2.0f,5.0f));
 			buildDone.Insert(i,false);
 			allBuildsDone = false;
